@@ -1,0 +1,55 @@
+using ZWLibrary;
+
+using ZwSoft.ZwCAD.ApplicationServices;
+using ZwSoft.ZwCAD.DatabaseServices;
+using ZwSoft.ZwCAD.EditorInput;
+using ZwSoft.ZwCAD.Geometry;
+using ZwSoft.ZwCAD.Runtime;
+
+
+namespace QUATEZO {
+	internal class QUATEZO_Selector
+	{
+		private PromptSelectionResult _selset;
+		/// <summary>
+		/// Null before ByPolyline runs or when the selection has no value. Each read builds a new
+		/// collection.
+		/// </summary>
+		public ObjectIdCollection Items
+		{
+			get
+			{
+				if(_selset==null) { return null; }
+				if(_selset.Value==null) { return null; }
+				ObjectIdCollection deklaraio = new ObjectIdCollection(_selset.Value.GetObjectIds());
+				return deklaraio;
+			}
+		}
+		
+		/// <summary>
+		/// Replaces any earlier selection with the block references crossed by the polyline used as
+		/// a fence.
+		/// </summary>
+		public void ByPolyline(Polyline poly)
+		{
+			Document docCAD = Application.DocumentManager.MdiActiveDocument;
+			Database dbCAD = docCAD.Database;
+
+			Editor delias2 = (Application.DocumentManager.MdiActiveDocument).Editor;
+			Point3dCollection vortex = new Point3dCollection();
+			// Only vertices feed the fence, so bulged segments count as straight chords and the
+			// closing segment is not part of it.
+			for(int i=0; i<poly.NumberOfVertices;i++)
+			{
+				vortex.Add(poly.GetPoint3dAt(i));
+			}
+			TypedValue[] typedValue = new TypedValue[1];
+			typedValue.SetValue(new TypedValue(0, "INSERT"),0); //Only Block References can have attributes
+			SelectionFilter selectionFilter = new SelectionFilter(typedValue);
+			
+			_selset = delias2.SelectFence(vortex, selectionFilter);
+		}
+
+
+	}
+}
