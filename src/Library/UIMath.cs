@@ -30,12 +30,11 @@ namespace Library
 
             // x == 0, infinity, check y.
             if (y > 0)
-                return (Math.PI);
+                return (Math.PI / 2);
 
-            // With x equal to 0, any positive y gives pi and any negative y gives -pi, not the
-            // pi/2 and -pi/2 of Math.Atan2.
+            // With x equal to 0, the direction is straight up or down: pi/2 or -pi/2.
             if (y < 0)
-                return (-Math.PI);
+                return (-Math.PI / 2);
 
             //x + y == 0, return 0 rather than undefined.
             return (0);

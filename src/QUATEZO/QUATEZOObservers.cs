@@ -3,7 +3,6 @@ using ZwSoft.ZwCAD.DatabaseServices;
 using ZwSoft.ZwCAD.Geometry;
 using System.Windows.Forms;
 using System.ComponentModel;
-using ZwSoft.Windows;
 
 namespace QUATEZO
 {

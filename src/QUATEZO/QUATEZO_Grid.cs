@@ -8,11 +8,8 @@ using DBPoint = ZwSoft.ZwCAD.DatabaseServices.DBPoint;
 using ZWLibrary;
 using ZwSoft.ZwCAD.EditorInput;
 using ZwSoft.ZwCAD.ApplicationServices;
-using ZWSpatial;
 using Application = ZwSoft.ZwCAD.ApplicationServices.Application;
 using ZWPrinter = ZWLibrary.ZWPrinter;
-using Typeface = ZWLibrary.Typeface;
-using ZwSoft.ZwCAD.DatabaseServices.Filters;
 
 //Topologija
 //Parent-Child
@@ -521,7 +518,7 @@ namespace QUATEZO
                     rowDGridView.Update(block.Position);
                     foreach (ObjectId attID in block.AttributeCollection)
                     {
-                        grid.Update(attID);
+                        grid.Update((AttributeReference)attID.GetObject(OpenMode.ForRead));
                     } // foreach atribute
                 }
             }//for each row

@@ -20,6 +20,31 @@ namespace QUATEZO
         public ModificatorPointer handle;
         public EntitySelectorPointer selector;
         //-----------------------------------------------------------------
+        public QUATEZO_Paleta()
+        {
+            InitializeComponent();
+            QUATEZO_Grid.InitColumns(Grid);
+            ToolTip_add_btn.SetToolTip(Add_btn, QUATEZO_Txt.Get("IDS_Add_Tooltip"));
+
+            // Header menu: hide the clicked column; the submenu lists the hidden ones to show again.
+            ToolStripMenuItem hideItem = new ToolStripMenuItem(QUATEZO_Txt.Get("IDS_ColumnHide"));
+            hideItem.Click += new EventHandler(this.OnClick_HideColumn);
+            ColumnEdit_mnu.Items.Add(hideItem);
+
+            ToolStripMenuItem showItem = new ToolStripMenuItem(QUATEZO_Txt.Get("IDS_ColumnShow"));
+            showItem.Name = "IDS_ColumnShow";
+            ColumnEdit_mnu.Items.Add(showItem);
+        }
+        //-----------------------------------------------------------------
+        internal void Insert(Group group) { Grid.Insert(group); }
+        internal void Insert(DBPoint point) { Grid.Insert(point); }
+        internal void Insert(Polyline polyline) { Grid.Insert(polyline); }
+        internal void Insert(BlockReference block) { Grid.Insert(block); }
+        internal void Update(ObjectId id) { Grid.Update(id); }
+        internal void Select(ObjectId id) { Grid.Select(id); }
+        internal void Select(ObjectId[] items) { Grid.Select(items); }
+        internal void Remove(ObjectId id) { Grid.Remove(id); }
+        //-----------------------------------------------------------------
 
         protected override void Dispose(bool disposing)
         {
@@ -69,6 +94,7 @@ namespace QUATEZO
             this.Grid.CellValueChanged += new DataGridViewCellEventHandler(this.OnCellValueChanged);
             this.Grid.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(this.OnColumnClick);
             this.Grid.Sorted += OnSorted;
+            this.Grid.SortCompare += new DataGridViewSortCompareEventHandler(this.OnSortCompare);
 
             // 
             // Add_btn
@@ -302,6 +328,11 @@ namespace QUATEZO
         {
             // After a sort, polyline rows are regrouped so their related rows stay together.
             QUATEZO_Grid.ReorderPolylines(Grid);
+        }
+        //-----------------------------------------------------------------
+        private void OnSortCompare(object sender, DataGridViewSortCompareEventArgs e)
+        {
+            QUATEZO_Grid.NumericSorter(Grid, sender, e);
         }
         //-----------------------------------------------------------------
         #endregion
