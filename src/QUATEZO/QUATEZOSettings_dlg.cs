@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace QUATEZO
 {
 	/// <summary>
-	/// Changes the shown labels by writing private fields of the attributes through reflection.
+	/// Changes the shown labels by writing the attributes' values through reflection.
 	/// </summary>
 	class QUATEZO_Settings_Properties : PropertyGrid
 	{
@@ -22,8 +22,7 @@ namespace QUATEZO
 				// simply set again.
 				if (cat.Category.Equals(ID))
 				{
-					// The private field names are those of the .NET Framework attribute classes;
-					// another runtime may name them differently.
+					// "categoryValue" is the private field in both .NET Framework and Mono.
 					FieldInfo id = cat.GetType().GetField("categoryValue", BindingFlags.NonPublic | BindingFlags.Instance);
 					id.SetValue(cat, Label);
 				}
@@ -39,8 +38,8 @@ namespace QUATEZO
 			// The ID is the property name, not its display text.
 			PropertyDescriptor propDesc = prop[ID];
 			DisplayNameAttribute display = propDesc.Attributes[typeof(DisplayNameAttribute)] as DisplayNameAttribute;
-			FieldInfo id = display.GetType().GetField("_displayName", BindingFlags.NonPublic | BindingFlags.Instance);
-			id.SetValue(display, label);
+			PropertyInfo id = display.GetType().GetProperty("DisplayNameValue", BindingFlags.NonPublic | BindingFlags.Instance);
+			id.SetValue(display, label, null);
 
 		}
 
@@ -51,8 +50,8 @@ namespace QUATEZO
 
 			PropertyDescriptor propDesc = prop[ID];
 			DescriptionAttribute description = propDesc.Attributes[typeof(DescriptionAttribute)] as DescriptionAttribute;
-			FieldInfo id = description.GetType().GetField("description", BindingFlags.NonPublic | BindingFlags.Instance);
-			id.SetValue(description, label);
+			PropertyInfo id = description.GetType().GetProperty("DescriptionValue", BindingFlags.NonPublic | BindingFlags.Instance);
+			id.SetValue(description, label, null);
 
 		}
 	}

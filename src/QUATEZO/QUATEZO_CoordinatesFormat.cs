@@ -20,10 +20,12 @@ namespace QUATEZO
 
         /// <summary>
         /// A double, or a string that reads as a number in this format, is shown with the settings'
-        /// separator and decimal places; anything else as it is.
+        /// separator and decimal places; an empty cell as empty text, anything else as it is.
         /// </summary>
         public static object Format(object value)
         {
+            if (value == null) return "";
+
             QUATEZO_Settings sets = new QUATEZO_Current_Settings().GetSettings();
             QUATEZO_CoordinatesFormat format = new QUATEZO_CoordinatesFormat();
 

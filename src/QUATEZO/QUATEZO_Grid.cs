@@ -138,7 +138,7 @@ namespace QUATEZO
                     DataGridViewButtonCell b = new DataGridViewButtonCell();
                     b.Value = SELECT_LABEL;
                     b.ToolTipText = QUATEZO_Txt.Get("IDS_Find_Tooltip");
-                    row.Cells[COLUMN_SELECT] = b;
+                    row.SetCell(COLUMN_SELECT, b);
                 }
             }
 
@@ -285,7 +285,20 @@ namespace QUATEZO
                 DataGridViewButtonCell b = new DataGridViewButtonCell();
                 b.Value = EXPAND_LABEL;
                 b.ToolTipText = QUATEZO_Txt.Get("IDS_Expand_Tooltip");
-                row.Cells[COLUMN_EXPAND] = b;
+                row.SetCell(COLUMN_EXPAND, b);
+            }
+        }
+
+        /// <summary>
+        /// Mono's cell indexer inserts the cell instead of replacing the one there, so the cell it
+        /// pushed aside is removed, or the row's cells stand under the wrong columns.
+        /// </summary>
+        private static void SetCell(this DataGridViewRow row, string column, DataGridViewCell cell)
+        {
+            row.Cells[column] = cell;
+            if (row.Cells.Count > row.DataGridView.Columns.Count)
+            {
+                row.Cells.RemoveAt(cell.ColumnIndex + 1);
             }
         }
 
@@ -400,12 +413,12 @@ namespace QUATEZO
             }
             string atr_tag = atribute.Tag;
             // Each distinct attribute tag gets its own column, named and titled by the tag,
-            // created on first use. The column is read-only, but this one cell is then made
-            // editable.
+            // created on first use. Its cells in the rows there are read-only, but this one cell
+            // is then made editable (Mono lets no cell of a read-only column be edited).
             if (grid.Columns.Contains(atr_tag) == false)
             {
                 int newColumnIndex = grid.Columns.Add(atr_tag, atr_tag);
-                grid.Columns[newColumnIndex].ReadOnly = true;
+                foreach (DataGridViewRow other in grid.Rows) other.Cells[newColumnIndex].ReadOnly = true;
             }
             grid[atr_tag, row.Index].Value = atribute.TextString;
             grid[atr_tag, row.Index].ReadOnly = false;
@@ -584,11 +597,9 @@ namespace QUATEZO
             for (int i = e.RowIndex + 1; i < grid.Rows.Count; i++)
             {
                 DataGridViewCell childCell = grid.Rows[i].Cells[COLUMN_ID_LABEL];
-                // Every later row whose key starts with the clicked row's key is toggled, so
-                // vertex rows of this entity switch between shown and hidden. The match is by
-                // prefix only, so a different handle that starts with the same characters is
-                // toggled too.
-                if (childCell.Value.ToString().StartsWith(parentObjectName, StringComparison.InvariantCulture))
+                // Every later row keyed handle + separator + index is a vertex row of this entity
+                // and switches between shown and hidden.
+                if (childCell.Value.ToString().StartsWith(parentObjectName + COLUMN_ID_SEPARATOR, StringComparison.InvariantCulture))
                 {
                     grid.Rows[i].Visible = !grid.Rows[i].Visible;
                 }
@@ -731,10 +742,8 @@ namespace QUATEZO
                 System.Windows.Forms.DataGridViewRow row = grid.Rows[rowIndex];
                 string rowId = row.Cells[COLUMN_ID_NAME].Value.ToString();
                 string entityId = itemToRemove.Handle.ToString();
-                // Contains matches the entity row and all its vertex rows, which removes them
-                // together; it also matches any other key that contains this handle as a
-                // substring.
-                if (rowId.Contains(entityId))
+                // The entity row and its vertex rows (handle + separator + index) go together.
+                if (rowId.Equals(entityId) || rowId.StartsWith(entityId + COLUMN_ID_SEPARATOR))
                 {
                     grid.Rows.Remove(row);
                     rowIndex--;

@@ -95,6 +95,7 @@ namespace QUATEZO
             this.Grid.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(this.OnColumnClick);
             this.Grid.Sorted += OnSorted;
             this.Grid.SortCompare += new DataGridViewSortCompareEventHandler(this.OnSortCompare);
+            this.Grid.DataError += new DataGridViewDataErrorEventHandler(this.OnDataError);
 
             // 
             // Add_btn
@@ -333,6 +334,13 @@ namespace QUATEZO
         private void OnSortCompare(object sender, DataGridViewSortCompareEventArgs e)
         {
             QUATEZO_Grid.NumericSorter(Grid, sender, e);
+        }
+        //-----------------------------------------------------------------
+        private void OnDataError(object sender, DataGridViewDataErrorEventArgs e)
+        {
+            // A typed text that the cell can't take is reported and the cell put back.
+            ZWPrinter.Print(e.Exception);
+            Grid.CancelEdit();
         }
         //-----------------------------------------------------------------
         #endregion

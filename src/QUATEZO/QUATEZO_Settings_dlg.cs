@@ -17,9 +17,10 @@ namespace QUATEZO
         }
         private void InitParameters()
         {
-            // The dialog edits a view wrapped around the current settings; nothing is stored until
-            // Save.
-            QUATEZO_Settings settings = new QUATEZO_Current_Settings().GetSettings();
+            // The dialog edits a view wrapped around a copy of the current settings; nothing is
+            // stored until Save.
+            QUATEZO_Settings settings = new QUATEZO_Settings();
+            settings.SetValues(new QUATEZO_Current_Settings().GetSettings());
             QUATEZO_Settings_View sv = new QUATEZO_Settings_View(settings);
 
             Properties.SelectedObject = sv;
