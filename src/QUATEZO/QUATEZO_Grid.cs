@@ -441,11 +441,11 @@ namespace QUATEZO
                 if (row.Cells[COLUMN_ID_NAME].Value.ToString().Equals(polyline.ObjectId.Handle.ToString()) == true)
                 {
                     DataGridViewCell cellArea = row.Cells[COLUMN_AREA];
-                    // Area and length are stored as strings; display and sorting parse them back
-                    // through the coordinate format.
-                    cellArea.Value = polyline.Area.ToString();
+                    // Area and length are stored as numbers, like the coordinates, and shown in the
+                    // coordinate format.
+                    cellArea.Value = polyline.Area;
                     DataGridViewCell cellLength = row.Cells[COLUMN_LENGTH];
-                    cellLength.Value = polyline.Length.ToString();
+                    cellLength.Value = polyline.Length;
 
                     for (int i = 0; i < polyline.NumberOfVertices; i++)
                     {

@@ -264,6 +264,7 @@ namespace ZWGeo.Tests
             {
                 InSettingsDialog(view => { view.DecSeparator = ","; view.DecPlaces = 1; }, "Save_btn");
                 Assert.Equal("5,5", Shown(Row(point), "X"));
+                Assert.Equal("37,5", Shown(Row(poly2A5), "Area"));
 
                 InSettingsDialog(view => { view.DecSeparator = "."; view.DecPlaces = 4; }, "Cancel_btn");
                 Assert.Equal("5,5", Shown(Row(point), "X"));
