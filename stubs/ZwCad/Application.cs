@@ -30,7 +30,7 @@ namespace ZwSoft.ZwCAD.ApplicationServices
 
         public DocumentLock LockDocument() => new DocumentLock();
 
-        internal void OnCommandEnded(string globalName) => CommandEnded?.Invoke(this, new CommandEventArgs(globalName));
+        internal void OnCommandEnded() => CommandEnded?.Invoke(this, new CommandEventArgs());
     }
 
     public class DocumentLock : IDisposable
@@ -38,10 +38,6 @@ namespace ZwSoft.ZwCAD.ApplicationServices
         public void Dispose() { }
     }
 
-    public class CommandEventArgs : EventArgs
-    {
-        internal CommandEventArgs(string globalName) { GlobalCommandName = globalName; }
-        public string GlobalCommandName { get; }
-    }
+    public class CommandEventArgs : EventArgs { }
     public delegate void CommandEventHandler(object sender, CommandEventArgs e);
 }

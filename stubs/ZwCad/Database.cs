@@ -23,7 +23,6 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         public Database Database { get; }
         public Handle Handle { get; }
         public static ObjectId Null => new ObjectId();
-        public bool IsNull => Database == null;
         public bool IsValid => Database != null;
 
         /// <summary>Opens the object through the top transaction of its database.</summary>
@@ -112,6 +111,13 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         }
 
         internal DBObject Get(ObjectId id) => _objects[id.Handle.Value];
+
+        internal DBObject Find(long handle)
+        {
+            DBObject obj;
+            _objects.TryGetValue(handle, out obj);
+            return obj;
+        }
 
         internal void RaiseModified(DBObject obj) => ObjectModified?.Invoke(this, new ObjectEventArgs(obj));
         internal void RaiseErased(DBObject obj) => ObjectErased?.Invoke(this, new ObjectErasedEventArgs(obj));

@@ -13,7 +13,6 @@ namespace ZwSoft.ZwCAD.EditorInput
     {
         private readonly ObjectId[] _ids;
         internal SelectionSet(ObjectId[] ids) { _ids = ids; }
-        public int Count => _ids.Length;
         public ObjectId[] GetObjectIds() => _ids.ToArray();
     }
 
@@ -81,7 +80,7 @@ namespace ZwSoft.ZwCAD.EditorInput
             {
                 long handle;
                 if (!long.TryParse(word, System.Globalization.NumberStyles.HexNumber, null, out handle)) continue;
-                DBObject obj = _db.Objects.FirstOrDefault(o => o.Handle.Value == handle);
+                DBObject obj = _db.Find(handle);
                 if (obj is Entity && !obj.IsErased && (filter == null || filter.Accepts(obj)) && !ids.Contains(obj.ObjectId))
                     ids.Add(obj.ObjectId);
             }

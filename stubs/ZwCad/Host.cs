@@ -102,7 +102,7 @@ namespace ZwSoft.ZwCAD
             {
                 Console.WriteLine(e.InnerException);
             }
-            doc.OnCommandEnded(command.GetCustomAttribute<CommandMethodAttribute>().GlobalName);
+            doc.OnCommandEnded();
         }
     }
 }
