@@ -581,6 +581,8 @@ namespace QUATEZO
             // do only if clicked in expand column and only if expand tag ie expander button
             if (e.ColumnIndex == expColumn.Index)
             {
+                // A header click gives RowIndex -1 and must not reach the row lookup.
+                if (e.RowIndex < 0) return;
                 // Only button cells expand or collapse; the rows that got no expand button keep a
                 // plain text cell there, and clicks on it do nothing.
                 DataGridViewCell someCell = grid.Rows[e.RowIndex].Cells[e.ColumnIndex];

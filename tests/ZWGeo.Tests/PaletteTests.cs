@@ -200,6 +200,14 @@ namespace ZWGeo.Tests
         }
 
         [Fact]
+        public void ExpandHeaderClickThrowsNothingAndHidesNoRow()
+        {
+            AddAll();
+            QUATEZO_Grid.OnCellClick(grid, grid, new DataGridViewCellEventArgs(grid.Columns["Expand"].Index, -1));
+            Assert.Empty(HiddenKeys);
+        }
+
+        [Fact]
         public void HeaderMenuHidesAColumnAndShowsItAgain()
         {
             AddAll();
