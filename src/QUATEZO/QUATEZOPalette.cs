@@ -25,14 +25,14 @@ namespace QUATEZO
 
         public void Start() { _paletteSet.Visible = true; }
 
-        public void Insert(Group group) { _paleta.Insert(group); }
-        public void Insert(DBPoint point) { _paleta.Insert(point); }
-        public void Insert(Polyline polyline) { _paleta.Insert(polyline); }
-        public void Insert(BlockReference blockReference) { _paleta.Insert(blockReference); }
-        public void Update(ObjectId id) { _paleta.Update(id); }
-        public void Select(ObjectId id) { _paleta.Select(id); }
-        public void Select(ObjectId[] items) { _paleta.Select(items); }
-        public void Remove(ObjectId id) { _paleta.Remove(id); }
+        public void Insert(Group group) { _paleta.Grid.Insert(group); }
+        public void Insert(DBPoint point) { _paleta.Grid.Insert(point); }
+        public void Insert(Polyline polyline) { _paleta.Grid.Insert(polyline); }
+        public void Insert(BlockReference blockReference) { _paleta.Grid.Insert(blockReference); }
+        public void Update(ObjectId id) { _paleta.Grid.Update(id); }
+        public void Select(ObjectId id) { _paleta.Grid.Select(id); }
+        public void Select(ObjectId[] items) { _paleta.Grid.Select(items); }
+        public void Remove(ObjectId id) { _paleta.Grid.Remove(id); }
 
         private void OnModify(string EntityHandle, string parameter, string val)
         {

@@ -36,15 +36,6 @@ namespace QUATEZO
             ColumnEdit_mnu.Items.Add(showItem);
         }
         //-----------------------------------------------------------------
-        internal void Insert(Group group) { Grid.Insert(group); }
-        internal void Insert(DBPoint point) { Grid.Insert(point); }
-        internal void Insert(Polyline polyline) { Grid.Insert(polyline); }
-        internal void Insert(BlockReference block) { Grid.Insert(block); }
-        internal void Update(ObjectId id) { Grid.Update(id); }
-        internal void Select(ObjectId id) { Grid.Select(id); }
-        internal void Select(ObjectId[] items) { Grid.Select(items); }
-        internal void Remove(ObjectId id) { Grid.Remove(id); }
-        //-----------------------------------------------------------------
 
         protected override void Dispose(bool disposing)
         {
@@ -61,7 +52,7 @@ namespace QUATEZO
         private System.Windows.Forms.Button Clear_btn;
 
         private ToolTip ToolTip_add_btn;
-        private DataGridView Grid;
+        internal DataGridView Grid;
         private Button Settings_btn;
         private ContextMenuStrip ColumnEdit_mnu;
         private void InitializeComponent()
