@@ -65,6 +65,7 @@ namespace QUATEZO
 
             int xColumnIndex = grid.Columns.Add(COLUMN_X, COLUMN_X);
             grid.Columns[xColumnIndex].Width = 100;
+            grid.Columns[xColumnIndex].ValueType = typeof(double);
             grid.Columns[xColumnIndex].DefaultCellStyle.FormatProvider = new QUATEZO_CoordinatesFormat();
 
             int yColumnIndex = grid.Columns.Add(COLUMN_Y, COLUMN_Y);
@@ -74,9 +75,7 @@ namespace QUATEZO
 
             int zColumnIndex = grid.Columns.Add(COLUMN_Z, COLUMN_Z);
             grid.Columns[zColumnIndex].Width = 100;
-            // This line sets the value type on the Y column again; the Z column's value type is
-            // left unchanged.
-            grid.Columns[yColumnIndex].ValueType = typeof(double);
+            grid.Columns[zColumnIndex].ValueType = typeof(double);
             grid.Columns[zColumnIndex].DefaultCellStyle.FormatProvider = new QUATEZO_CoordinatesFormat();
         }
         /// <summary>

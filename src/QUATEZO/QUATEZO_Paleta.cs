@@ -158,6 +158,8 @@ namespace QUATEZO
         {
             // With no handler attached, edits stay in the grid only.
             if (handle == null) return;
+            // A header cell's change comes with RowIndex -1 and names no object.
+            if (e.RowIndex < 0) return;
             // Read-only cells are not sent back to the drawing.
             if (Grid.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly)
                return;

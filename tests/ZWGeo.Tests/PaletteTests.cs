@@ -200,11 +200,13 @@ namespace ZWGeo.Tests
         }
 
         [Fact]
-        public void ExpandHeaderClickThrowsNothingAndHidesNoRow()
+        public void HeaderClickOrHeaderValueChangeThrowsNothingAndHidesNoRow()
         {
             AddAll();
             QUATEZO_Grid.OnCellClick(grid, grid, new DataGridViewCellEventArgs(grid.Columns["Expand"].Index, -1));
             Assert.Empty(HiddenKeys);
+            // .NET reports a header text change as a value change in row -1.
+            Raise("OnCellValueChanged", new DataGridViewCellEventArgs(grid.Columns["X"].Index, -1));
         }
 
         [Fact]
