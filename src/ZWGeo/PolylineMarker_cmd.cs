@@ -71,11 +71,10 @@ namespace ZWGeo
                     }
                     if (poly.Closed)
                     {
-                        // i here equals NumberOfVertices-1, so both points are the same vertex and
-                        // dist is always 0. The closing segment is drawn whenever poly.Closed is
-                        // true.
-                        double dist = poly.GetPoint3dAt(i).DistanceTo(poly.GetPoint3dAt(poly.NumberOfVertices-1));
-                        if(dist < 0.0001)
+                        // The closing segment is drawn unless the last vertex already lies on the
+                        // first, which would give a zero-length label.
+                        double dist = poly.GetPoint3dAt(0).DistanceTo(poly.GetPoint3dAt(poly.NumberOfVertices-1));
+                        if(dist >= 0.0001)
                         {
                             Point3d startPoint = poly.GetPoint3dAt(poly.NumberOfVertices-1);
                             Point3d endPoint = poly.GetPoint3dAt(0);
