@@ -124,14 +124,14 @@ namespace QUATEZO
         }
         private static int Add(this DataGridView grid, ZwSoft.ZwCAD.DatabaseServices.ObjectId val)
         {
-            int newRowInde = grid.Add(val.Handle.ToString());
-            if (newRowInde < 0)
+            int newRowIndex = grid.Add(val.Handle.ToString());
+            if (newRowIndex < 0)
             {
-                return newRowInde;
+                return newRowIndex;
             }
             if (grid.Columns.Contains(COLUMN_SELECT) == true)
             {
-                DataGridViewRow row = grid.Rows[newRowInde];
+                DataGridViewRow row = grid.Rows[newRowIndex];
                 if (row != null)
                 {
                     DataGridViewButtonCell b = new DataGridViewButtonCell();
@@ -141,7 +141,7 @@ namespace QUATEZO
                 }
             }
 
-            return newRowInde;
+            return newRowIndex;
         }
 
         private static int Add(this DataGridView grid, string val)
@@ -174,21 +174,20 @@ namespace QUATEZO
 
             // Vertex rows are keyed as handle + "_" + index, for example handle 2A3 and vertex 4
             // give "2A3_4".
-            int ii = Add(grid, MakePointId(poly.ObjectId, i), newRowIndex);
-            grid.Rows[ii].Update(px);
-            return ii;
+            int pointRowIndex = Add(grid, MakePointId(poly.ObjectId, i), newRowIndex);
+            grid.Rows[pointRowIndex].Update(px);
+            return pointRowIndex;
         }
         /// <summary>
         /// Returns the index of the inserted row, or -1 if the insert threw; the exception is
         /// printed, not rethrown.
         /// </summary>
-        private static int Add(DataGridView grid, string p, int newRowIndex)
+        private static int Add(DataGridView grid, string id, int newRowIndex)
         {
             try
             {
                 grid.Rows.Insert(newRowIndex, 1);
-                DataGridViewRow row = grid.Rows[newRowIndex];
-                grid[COLUMN_ID_NAME, newRowIndex].Value = p;
+                grid[COLUMN_ID_NAME, newRowIndex].Value = id;
             }
             catch (Exception exc)
             {
@@ -401,16 +400,16 @@ namespace QUATEZO
                 ZWPrinter.Print(exc);
             }
         }
-        public static void Update(this DataGridView grid, ZwSoft.ZwCAD.DatabaseServices.AttributeReference atribute)
+        public static void Update(this DataGridView grid, ZwSoft.ZwCAD.DatabaseServices.AttributeReference attribute)
         {
             // An attribute is shown in its owner block's row; with no row for the owner nothing is
             // written.
-            DataGridViewRow row = grid.GetRow(atribute.OwnerId);
+            DataGridViewRow row = grid.GetRow(attribute.OwnerId);
             if (row == null)
             {
                 return;
             }
-            string atr_tag = atribute.Tag;
+            string atr_tag = attribute.Tag;
             // Each distinct attribute tag gets its own column, named and titled by the tag,
             // created on first use. Its cells in the rows there are read-only, but this one cell
             // is then made editable (Mono lets no cell of a read-only column be edited).
@@ -419,7 +418,7 @@ namespace QUATEZO
                 int newColumnIndex = grid.Columns.Add(atr_tag, atr_tag);
                 foreach (DataGridViewRow other in grid.Rows) other.Cells[newColumnIndex].ReadOnly = true;
             }
-            grid[atr_tag, row.Index].Value = atribute.TextString;
+            grid[atr_tag, row.Index].Value = attribute.TextString;
             grid[atr_tag, row.Index].ReadOnly = false;
         }
         public static void Update(this DataGridView grid, DBPoint point)
@@ -670,8 +669,8 @@ namespace QUATEZO
             {
                 return;
             }
-            string CELL_VAL = row.Cells[COLUMN_ID_NAME].Value.ToString();
-            SplitID(CELL_VAL, out handle, out PointIndex);
+            string cellValue = row.Cells[COLUMN_ID_NAME].Value.ToString();
+            SplitID(cellValue, out handle, out PointIndex);
         }
 
         /// <summary>
@@ -766,19 +765,19 @@ namespace QUATEZO
                 // ulaz su redovi koji su prosli ili proslice obradu
                 DataGridViewRowCollection rows = grid.Rows;
 
-                DataGridViewRow[] problemChildren = new DataGridViewRow[rows.Count];
+                DataGridViewRow[] copiedRows = new DataGridViewRow[rows.Count];
                 for( int i = 0; i < grid.Rows.Count; i++)
                 {
-                    problemChildren[i] = grid.Rows[i];
+                    copiedRows[i] = grid.Rows[i];
                 }
                 // The rows are copied out first because clearing the collection detaches them;
                 // they are then added back in the new order.
                 grid.Rows.Clear();
 
                 // ovde se popunjava vektor sto se tice unasanjvanja entiteta koji nisu point entities
-                for (int primitiveIndex = 0; primitiveIndex < problemChildren.Length; primitiveIndex++)
+                for (int primitiveIndex = 0; primitiveIndex < copiedRows.Length; primitiveIndex++)
                 {
-                    DataGridViewRow row = problemChildren[primitiveIndex];
+                    DataGridViewRow row = copiedRows[primitiveIndex];
                     string cellVal = row.Cells[grid.Columns[COLUMN_ID_NAME].Index].Value.ToString();
                     string handle;
                     int pointIndex;
@@ -796,9 +795,9 @@ namespace QUATEZO
                 }
 
                 // sada se iz vektora uzimaju point entity i subuju na odgovarajuce pozicije.
-                for (int primitiveIndex = 0; primitiveIndex < problemChildren.Length; primitiveIndex++)
+                for (int primitiveIndex = 0; primitiveIndex < copiedRows.Length; primitiveIndex++)
                 {
-                    DataGridViewRow row = problemChildren[primitiveIndex];
+                    DataGridViewRow row = copiedRows[primitiveIndex];
                     string cellVal = row.Cells[grid.Columns[COLUMN_ID_NAME].Index].Value.ToString();
                     string handle = "";
                     int pointIndex = -1;

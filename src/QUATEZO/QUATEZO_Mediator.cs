@@ -57,34 +57,34 @@ namespace QUATEZO {
 				// Drains the caller's collection. It is empty afterwards unless an exception ends
 				// the loop early.
 				while(items.Count>0) {
-					ObjectId poly1 =items[0];
-					items.Remove(poly1);
+					ObjectId id =items[0];
+					items.Remove(id);
 
 					using(Transaction tr = dbCAD.TransactionManager.StartTransaction()) {
-						Entity pr = tr.GetObject(poly1, OpenMode.ForRead) as Entity;
-						if(pr != null) {
+						Entity entity = tr.GetObject(id, OpenMode.ForRead) as Entity;
+						if(entity != null) {
 							// Each group holding the entity is inserted before the entity itself.
 							// A group shared by several items reaches the palette once per item.
-							ObjectIdCollection asas = ZWLibrary.GroupReader.GetGroups(pr, tr);
-							foreach(ObjectId grup in asas)
+							ObjectIdCollection groupIds = ZWLibrary.GroupReader.GetGroups(entity, tr);
+							foreach(ObjectId groupId in groupIds)
 							{
-								DBObject grupOBj = tr.GetObject(grup, OpenMode.ForRead);
-								if(grupOBj is Group)
+								DBObject groupObject = tr.GetObject(groupId, OpenMode.ForRead);
+								if(groupObject is Group)
 								{
-									Group grupa = (Group)grupOBj;
-									Insert(grupa);
+									Group group = (Group)groupObject;
+									Insert(group);
 								}
 							}
 
 
-							if(pr is BlockReference){
-								Insert((BlockReference)pr);
+							if(entity is BlockReference){
+								Insert((BlockReference)entity);
 							}
-							else if(pr is Polyline){
-								Insert((Polyline)pr);
+							else if(entity is Polyline){
+								Insert((Polyline)entity);
 							}
-							else if(pr is DBPoint){
-								Insert((DBPoint)pr);
+							else if(entity is DBPoint){
+								Insert((DBPoint)entity);
 							}
 						}
 					}
@@ -126,8 +126,8 @@ namespace QUATEZO {
 			IsEvaluating = true;
 			try
 			{
-				QUATEZO_EntityModificator modifi = new QUATEZO_EntityModificator(EntityHandle);
-				modifi.Modify(parameter, val);
+				QUATEZO_EntityModificator modificator = new QUATEZO_EntityModificator(EntityHandle);
+				modificator.Modify(parameter, val);
 			}
 			catch(ZwSoft.ZwCAD.Runtime.Exception ex)
 			{
@@ -142,8 +142,8 @@ namespace QUATEZO {
 
 				// Runs even when the modification failed, so the palette shows the entity's
 				// current values.
-				QUATEZO_EntityModificator modifi = new QUATEZO_EntityModificator(EntityHandle);
-				_palette.Update(modifi.Id);
+				QUATEZO_EntityModificator modificator = new QUATEZO_EntityModificator(EntityHandle);
+				_palette.Update(modificator.Id);
 				IsEvaluating = false;
 			}
 		}
@@ -172,8 +172,8 @@ namespace QUATEZO {
 			}
 			finally
 			{
-				QUATEZO_EntityModificator modifi = new QUATEZO_EntityModificator(EntityHandle);
-				_palette.Update(modifi.Id);
+				QUATEZO_EntityModificator modificator = new QUATEZO_EntityModificator(EntityHandle);
+				_palette.Update(modificator.Id);
 				IsEvaluating = false;
 			}
 

@@ -21,8 +21,7 @@ namespace QUATEZO {
 			{
 				if(_selset==null) { return null; }
 				if(_selset.Value==null) { return null; }
-				ObjectIdCollection deklaraio = new ObjectIdCollection(_selset.Value.GetObjectIds());
-				return deklaraio;
+				return new ObjectIdCollection(_selset.Value.GetObjectIds());
 			}
 		}
 		
@@ -32,22 +31,19 @@ namespace QUATEZO {
 		/// </summary>
 		public void ByPolyline(Polyline poly)
 		{
-			Document docCAD = Application.DocumentManager.MdiActiveDocument;
-			Database dbCAD = docCAD.Database;
-
-			Editor delias2 = (Application.DocumentManager.MdiActiveDocument).Editor;
-			Point3dCollection vortex = new Point3dCollection();
+			Editor ed = Application.DocumentManager.MdiActiveDocument.Editor;
+			Point3dCollection vertices = new Point3dCollection();
 			// Only vertices feed the fence, so bulged segments count as straight chords and the
 			// closing segment is not part of it.
 			for(int i=0; i<poly.NumberOfVertices;i++)
 			{
-				vortex.Add(poly.GetPoint3dAt(i));
+				vertices.Add(poly.GetPoint3dAt(i));
 			}
 			TypedValue[] typedValue = new TypedValue[1];
 			typedValue.SetValue(new TypedValue(0, "INSERT"),0); //Only Block References can have attributes
 			SelectionFilter selectionFilter = new SelectionFilter(typedValue);
 			
-			_selset = delias2.SelectFence(vortex, selectionFilter);
+			_selset = ed.SelectFence(vertices, selectionFilter);
 		}
 
 
