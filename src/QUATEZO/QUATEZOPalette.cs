@@ -15,7 +15,7 @@ namespace QUATEZO
         public QUATEZOPalette()
         {
             _paleta = new QUATEZO_Paleta();
-            _paleta.handle = new ModificatorPointer(OnModify);
+            _paleta.modificator = new ModificatorPointer(OnModify);
             _paleta.selector = new EntitySelectorPointer(OnSelect);
 
             _paletteSet = new PaletteSet("QUATEZO");

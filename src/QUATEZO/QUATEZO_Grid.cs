@@ -32,7 +32,7 @@ namespace QUATEZO
         public static string COLUMN_ID_SEPARATOR = "_";
         public static string EXPAND_LABEL = ">";
         public static string SELECT_LABEL = "[*]";
-        public static System.Drawing.Color ReadOnly = System.Drawing.Color.DarkGray;
+        public static System.Drawing.Color ReadOnlyColor = System.Drawing.Color.DarkGray;
 
         public static void InitColumns(this DataGridView grid)
         {
@@ -51,12 +51,12 @@ namespace QUATEZO
             int idColumnIndex = grid.Columns.Add(COLUMN_ID_NAME, COLUMN_ID_LABEL);
             grid.Columns[idColumnIndex].Width = 30;
             grid.Columns[idColumnIndex].ReadOnly = true;
-            grid.Columns[idColumnIndex].DefaultCellStyle.ForeColor = ReadOnly;
+            grid.Columns[idColumnIndex].DefaultCellStyle.ForeColor = ReadOnlyColor;
 
             int selectButtoncolumnIndex = grid.Columns.Add(COLUMN_SELECT, QUATEZO_Txt.Get("IDS_Select_Column_Label"));
             grid.Columns[selectButtoncolumnIndex].Width = 30;
             grid.Columns[selectButtoncolumnIndex].ReadOnly = true;
-            grid.Columns[selectButtoncolumnIndex].DefaultCellStyle.ForeColor = ReadOnly;
+            grid.Columns[selectButtoncolumnIndex].DefaultCellStyle.ForeColor = ReadOnlyColor;
             grid.Columns[selectButtoncolumnIndex].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
             int nameColumnIndex = grid.Columns.Add(COLUMN_NAME, QUATEZO_Txt.Get("IDS_Name_Column_Header"));
@@ -312,7 +312,7 @@ namespace QUATEZO
             grid.Columns[lengthColumnIndex].ReadOnly = true;
             grid.Columns[lengthColumnIndex].ValueType = typeof(double);
             grid.Columns[lengthColumnIndex].DefaultCellStyle.FormatProvider = new QUATEZO_CoordinatesFormat();
-            grid.Columns[lengthColumnIndex].DefaultCellStyle.ForeColor = ReadOnly;
+            grid.Columns[lengthColumnIndex].DefaultCellStyle.ForeColor = ReadOnlyColor;
         }
         private static void ensureColumnAreaExist(DataGridView grid)
         {
@@ -326,7 +326,7 @@ namespace QUATEZO
             grid.Columns[areaColumnIndex].ReadOnly = true;
             grid.Columns[areaColumnIndex].ValueType = typeof(double);
             grid.Columns[areaColumnIndex].DefaultCellStyle.FormatProvider = new QUATEZO_CoordinatesFormat();
-            grid.Columns[areaColumnIndex].DefaultCellStyle.ForeColor = ReadOnly;
+            grid.Columns[areaColumnIndex].DefaultCellStyle.ForeColor = ReadOnlyColor;
         }
 
         private static void ensureColumnExpandExist(DataGridView grid)
@@ -560,7 +560,7 @@ namespace QUATEZO
         /// Any column whose default style uses the coordinate format is rendered by that format's
         /// Format, which overrides the grid's own formatting.
         /// </summary>
-        public static void OnCellFormating(this DataGridView grid, object sender, DataGridViewCellFormattingEventArgs e)
+        public static void OnCellFormatting(this DataGridView grid, object sender, DataGridViewCellFormattingEventArgs e)
         {
             System.Windows.Forms.DataGridViewColumn clmn = grid.Columns[e.ColumnIndex];
             if (clmn.DefaultCellStyle.FormatProvider is QUATEZO_CoordinatesFormat)
@@ -596,7 +596,7 @@ namespace QUATEZO
             string parentObjectName = grid.Rows[e.RowIndex].Cells[COLUMN_ID_NAME].Value.ToString();
             for (int i = e.RowIndex + 1; i < grid.Rows.Count; i++)
             {
-                DataGridViewCell childCell = grid.Rows[i].Cells[COLUMN_ID_LABEL];
+                DataGridViewCell childCell = grid.Rows[i].Cells[COLUMN_ID_NAME];
                 // Every later row keyed handle + separator + index is a vertex row of this entity
                 // and switches between shown and hidden.
                 if (childCell.Value.ToString().StartsWith(parentObjectName + COLUMN_ID_SEPARATOR, StringComparison.InvariantCulture))

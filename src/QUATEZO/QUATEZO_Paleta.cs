@@ -12,12 +12,12 @@ using ZWGeo;
 namespace QUATEZO
 {
 	/// <summary>
-	/// Palette of point attributes. The host wires up handle to write cell edits back and selector
+	/// Palette of point attributes. The host wires up modificator to write cell edits back and selector
 	/// to pick an entity by id.
 	/// </summary>
 	public class QUATEZO_Paleta : UserControl
     {
-        public ModificatorPointer handle;
+        public ModificatorPointer modificator;
         public EntitySelectorPointer selector;
         //-----------------------------------------------------------------
         public QUATEZO_Paleta()
@@ -81,7 +81,7 @@ namespace QUATEZO
             this.Grid.Size = new System.Drawing.Size(380, 295);
             this.Grid.TabIndex = 0;
             this.Grid.CellClick += OnCellClick;
-            this.Grid.CellFormatting += new DataGridViewCellFormattingEventHandler(this.OnCellFormating);
+            this.Grid.CellFormatting += new DataGridViewCellFormattingEventHandler(this.OnCellFormatting);
             this.Grid.CellValueChanged += new DataGridViewCellEventHandler(this.OnCellValueChanged);
             this.Grid.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(this.OnColumnClick);
             this.Grid.Sorted += OnSorted;
@@ -157,7 +157,7 @@ namespace QUATEZO
         private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             // With no handler attached, edits stay in the grid only.
-            if (handle == null) return;
+            if (modificator == null) return;
             // A header cell's change comes with RowIndex -1 and names no object.
             if (e.RowIndex < 0) return;
             // Read-only cells are not sent back to the drawing.
@@ -174,12 +174,12 @@ namespace QUATEZO
 
             // Name, not header text, identifies the column, so renaming headers for display does
             // not change what the handler receives.
-            handle(id.ToString(), column, value.ToString());
+            modificator(id.ToString(), column, value.ToString());
         }
         //-----------------------------------------------------------------
-        private void OnCellFormating(object sender, DataGridViewCellFormattingEventArgs e)
+        private void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            QUATEZO_Grid.OnCellFormating(Grid, sender, e);
+            QUATEZO_Grid.OnCellFormatting(Grid, sender, e);
         }
         //-----------------------------------------------------------------
         private void Add_btn_OnClick(object sender, EventArgs e)
@@ -200,7 +200,7 @@ namespace QUATEZO
         {
             ZWGeo_Commands.QUATEZO_Settings();
             // Refresh repaints with the possibly changed settings, because formatting is applied
-            // in OnCellFormating.
+            // in OnCellFormatting.
             Grid.Refresh();
         }
         //-----------------------------------------------------------------
@@ -232,11 +232,11 @@ namespace QUATEZO
         //-----------------------------------------------------------------
         private void OnColumnClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Right) OnColumnRigthClick(Grid, sender, e);
+            if (e.Button == MouseButtons.Right) OnColumnRightClick(Grid, sender, e);
             if (e.Button == MouseButtons.Left) QUATEZO_Grid.OnColumnLeftClick(Grid, sender, e);
         }
         //-----------------------------------------------------------------
-        private void OnColumnRigthClick(DataGridView grid, object sender, DataGridViewCellMouseEventArgs e)
+        private void OnColumnRightClick(DataGridView grid, object sender, DataGridViewCellMouseEventArgs e)
         {
             // The cursor position is used, not e, so the hit test works in client coordinates of
             // the grid.

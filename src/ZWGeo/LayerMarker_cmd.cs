@@ -14,7 +14,7 @@ namespace ZWGeo
     {
         //-----------------------------------------------------------------
         [CommandMethod("ZWGEO:LayerLabel")]
-        public static void Front_Measure()
+        public static void Layer_Label()
         {
             // Without an active licence the command quietly does nothing.
             if (!ZWGeo_License.IsActive()) return;
