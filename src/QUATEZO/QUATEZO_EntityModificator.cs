@@ -40,10 +40,8 @@ namespace QUATEZO
 
 			foreach (ObjectId attrib in block.AttributeCollection)
 			{
-				Entity entity = (Entity)trans.GetObject(attrib, OpenMode.ForWrite);
-				if (entity == null) continue;
-
-				AttributeReference atr = (AttributeReference)entity;
+				AttributeReference atr = (AttributeReference)trans.GetObject(attrib, OpenMode.ForWrite);
+				if (atr == null) continue;
 
 				if (atr.Tag.Equals(parameter))
 				{
