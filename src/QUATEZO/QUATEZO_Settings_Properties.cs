@@ -23,8 +23,8 @@ namespace QUATEZO
 				if (cat.Category.Equals(ID))
 				{
 					// "categoryValue" is the private field in both .NET Framework and Mono.
-					FieldInfo id = cat.GetType().GetField("categoryValue", BindingFlags.NonPublic | BindingFlags.Instance);
-					id.SetValue(cat, Label);
+					FieldInfo field = cat.GetType().GetField("categoryValue", BindingFlags.NonPublic | BindingFlags.Instance);
+					field.SetValue(cat, Label);
 				}
 			}
 
@@ -38,8 +38,8 @@ namespace QUATEZO
 			// The ID is the property name, not its display text.
 			PropertyDescriptor propDesc = prop[ID];
 			DisplayNameAttribute display = propDesc.Attributes[typeof(DisplayNameAttribute)] as DisplayNameAttribute;
-			PropertyInfo id = display.GetType().GetProperty("DisplayNameValue", BindingFlags.NonPublic | BindingFlags.Instance);
-			id.SetValue(display, label, null);
+			PropertyInfo property = display.GetType().GetProperty("DisplayNameValue", BindingFlags.NonPublic | BindingFlags.Instance);
+			property.SetValue(display, label, null);
 
 		}
 
@@ -50,8 +50,8 @@ namespace QUATEZO
 
 			PropertyDescriptor propDesc = prop[ID];
 			DescriptionAttribute description = propDesc.Attributes[typeof(DescriptionAttribute)] as DescriptionAttribute;
-			PropertyInfo id = description.GetType().GetProperty("DescriptionValue", BindingFlags.NonPublic | BindingFlags.Instance);
-			id.SetValue(description, label, null);
+			PropertyInfo property = description.GetType().GetProperty("DescriptionValue", BindingFlags.NonPublic | BindingFlags.Instance);
+			property.SetValue(description, label, null);
 
 		}
 	}

@@ -33,11 +33,11 @@ namespace ZWGeo
 		private bool loadFromFile()
 		{
 			string path = Assembly.GetExecutingAssembly().Location;
-			string dir = Path.GetDirectoryName(path) + System.IO.Path.DirectorySeparatorChar +
+			string file = Path.GetDirectoryName(path) + System.IO.Path.DirectorySeparatorChar +
 				"Appdata" + Path.DirectorySeparatorChar +
 				"Settings.cfg";
 
-			return loadFromFile(dir);
+			return loadFromFile(file);
 		}
 
 		private bool loadFromFile(string path)
